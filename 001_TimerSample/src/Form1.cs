@@ -6,6 +6,8 @@ namespace TimerSample
 {
 	public partial class Form1 : Form
 	{
+		private int step;
+		private Font f;
 	    
 		public Form1()
 		{
