@@ -59,7 +59,7 @@ namespace AnalogClock {
 
 			hours = DateTime.Now.Hour;
 
-			if (hours > 12) {
+			if (hours >= 12) {
 				hours -= 12;
 			}
 
@@ -90,7 +90,7 @@ namespace AnalogClock {
 
 			hours = DateTime.Now.Hour;
 
-			if (hours > 12) {
+			if (hours >= 12) {
 				hours -= 12;
 			}
 
@@ -98,10 +98,9 @@ namespace AnalogClock {
 
 			hours = (hours + j) * 5.0;
 
-			// count starts each cycle at 1, so the event fires on every wi-th tick; a
-			// WatchInterval of zero or less, or one set below the current count, is passed without
-			// firing.
-			if ((count = count + 1) == wi) {
+			// count starts each cycle at 1, so the event fires on every wi-th tick; a WatchInterval
+			// set below the current count fires on the next tick, and one of zero or less on every tick.
+			if ((count = count + 1) >= wi) {
 				// Copying to a local keeps a handler removed after the null check from making the
 				// invoke fail.
 				IntervalEndHandler handler = intervalEnd;
