@@ -102,11 +102,11 @@ namespace Tests
 			}
 		}
 
-		static AnalogClock.AnalogClock Clock(int watchInterval, Action intervalEnd)
+		static AnalogClock.AnalogClock Clock(int watchInterval, AnalogClock.AnalogClock.IntervalEndHandler intervalEnd)
 		{
 			var clock = new AnalogClock.AnalogClock { WatchInterval = watchInterval };
 			Field<Timer>(clock, "timer").Stop();
-			clock.IntervalEnd += () => intervalEnd();
+			clock.IntervalEnd += intervalEnd;
 			return clock;
 		}
 
@@ -114,10 +114,10 @@ namespace Tests
 		public void IntervalEndFiresOnEveryWatchIntervalthTick()
 		{
 			int fired = 0;
-			var clock = Clock(3, () => fired++);
+			var timer = Field<Timer>(Clock(3, () => fired++), "timer");
 			for (int tick = 1; tick <= 9; tick++)
 			{
-				Tick(Field<Timer>(clock, "timer"));
+				Tick(timer);
 				Assert.Equal(tick / 3, fired);
 			}
 		}
