@@ -84,6 +84,18 @@ namespace AnalogClock {
 			timer.Dispose();
 		}
 
+		protected override void Dispose(bool disposing) {
+			if (disposing) {
+				timer.Stop();
+				timer.Dispose();
+				f.Dispose();
+				p.Dispose();
+				psec.Dispose();
+				border.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
 		private void TimerOnTick(Object sender, EventArgs ea) {
 			steps = DateTime.Now.Second;
 			minutes = DateTime.Now.Minute;
