@@ -148,5 +148,35 @@ namespace Tests
 			Assert.True(Pixels(clock, new Rectangle(30, 30, 21, 21), Black) > 10);
 			Assert.True(Pixels(clock, new Rectangle(5, 35, 3, 10), Black) > 0);
 		}
+
+		// Moves the local time by whole hours so that it reads the given hour.
+		static void LocalHour(int hour)
+		{
+			int offset = (hour - DateTime.UtcNow.Hour + 36) % 24 - 12;
+			Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (offset > 0 ? "-" : "+") + Math.Abs(offset));
+			TimeZoneInfo.ClearCachedData();
+		}
+
+		[Fact]
+		public void HourHandPointsUpFrom1200To1259()
+		{
+			string zone = Environment.GetEnvironmentVariable("TZ");
+			try
+			{
+				LocalHour(6);
+				var clock = Clock(30, () => { });
+				Pixels(clock, Rectangle.Empty, Black); // paints, which places the hands
+				Assert.True(Field<double>(clock, "yh") > 50);
+				LocalHour(12);
+				Tick(Field<Timer>(clock, "timer"));
+				Pixels(clock, Rectangle.Empty, Black); // paints, which places the hands
+				Assert.True(Field<double>(clock, "yh") < 25);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("TZ", zone);
+				TimeZoneInfo.ClearCachedData();
+			}
+		}
 	}
 }
