@@ -7,12 +7,12 @@ namespace TimerSample
 	public partial class Form1 : Form
 	{
 		private int step;
-		private Font f;
+		private Font font;
 	    
 		public Form1()
 		{
 			step = 1;
-			f = new Font("tahoma", 14, FontStyle.Bold);
+			font = new Font("tahoma", 14, FontStyle.Bold);
 			InitializeComponent();
 		}
 		
@@ -40,7 +40,7 @@ namespace TimerSample
 		
 		protected override void OnPaint(PaintEventArgs pe)
 		{
-		    pe.Graphics.DrawString(System.DateTime.Now.ToString("T"), f,
+		    pe.Graphics.DrawString(System.DateTime.Now.ToString("T"), font,
 		                           Brushes.Black, 80, 80);
 			
 			base.OnPaint(pe);

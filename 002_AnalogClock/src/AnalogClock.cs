@@ -25,16 +25,16 @@ namespace AnalogClock {
 		private int radiusm = 25;
 		private int radiush = 20;
 
-		private int steps = 0;
+		private int seconds = 0;
 		private int minutes = 0;
 		private double hours = 0;
-		private Font f = null;
-		private Pen p = null;
-		private Pen psec = null;
+		private Font font = null;
+		private Pen handPen = null;
+		private Pen secondPen = null;
 		private Pen border = null;
 
 		private int center = 40;
-		private int wi = 30;
+		private int watchInterval = 30;
 
 		private int count = 0;
 
@@ -43,16 +43,16 @@ namespace AnalogClock {
 		private double x = 0, y = 0, xm = 40, ym = 15, xh = 40, yh = 20;
 
 		public int WatchInterval {
-			get { return wi; }
-			set { wi = value; }
+			get { return watchInterval; }
+			set { watchInterval = value; }
 		}
 
 		public AnalogClock() {
 			InitializeComponent();
 
-			f = new Font("tahoma", 7, FontStyle.Bold);
+			font = new Font("tahoma", 7, FontStyle.Bold);
 
-			steps = DateTime.Now.Second;
+			seconds = DateTime.Now.Second;
 			minutes = DateTime.Now.Minute;
 
 			double j = minutes / 60.0;
@@ -67,8 +67,8 @@ namespace AnalogClock {
 			// hands; 3:30 gives (3 + 0.5) * 5 = 17.5.
 			hours = (hours + j) * 5.0;
 
-			p = new Pen(Brushes.Black, 2);
-			psec = new Pen(Brushes.Red, 1);
+			handPen = new Pen(Brushes.Black, 2);
+			secondPen = new Pen(Brushes.Red, 1);
 			border = new Pen(Brushes.Black, 1);
 
 			timer = new System.Windows.Forms.Timer();
@@ -79,7 +79,7 @@ namespace AnalogClock {
 		}
 
 		~AnalogClock() {
-			f.Dispose();
+			font.Dispose();
 			timer.Stop();
 			timer.Dispose();
 		}
@@ -88,16 +88,16 @@ namespace AnalogClock {
 			if (disposing) {
 				timer.Stop();
 				timer.Dispose();
-				f.Dispose();
-				p.Dispose();
-				psec.Dispose();
+				font.Dispose();
+				handPen.Dispose();
+				secondPen.Dispose();
 				border.Dispose();
 			}
 			base.Dispose(disposing);
 		}
 
 		private void TimerOnTick(Object sender, EventArgs ea) {
-			steps = DateTime.Now.Second;
+			seconds = DateTime.Now.Second;
 			minutes = DateTime.Now.Minute;
 
 			hours = DateTime.Now.Hour;
@@ -110,9 +110,9 @@ namespace AnalogClock {
 
 			hours = (hours + j) * 5.0;
 
-			// count starts each cycle at 1, so the event fires on every wi-th tick; a WatchInterval
+			// count starts each cycle at 1, so the event fires on every WatchInterval-th tick; a WatchInterval
 			// set below the current count fires on the next tick, and one of zero or less on every tick.
-			if ((count = count + 1) >= wi) {
+			if ((count = count + 1) >= watchInterval) {
 				// Copying to a local keeps a handler removed after the null check from making the
 				// invoke fail.
 				IntervalEndHandler handler = intervalEnd;
@@ -125,65 +125,65 @@ namespace AnalogClock {
 			Invalidate();
 		}
 
-		private void calcseconds(double sixdegrees) {
+		private void calcseconds(double angle) {
 			// Each branch places the tip clockwise from twelve around (40, 40), with y growing
-			// downward; steps = 15 gives (70, 40). Values outside 0–59 leave the previous point.
-			if ((steps >= 0) && (steps < 15)) {
-				x = (radius * Math.Sin(sixdegrees)) + 40;
-				y = 40 - (radius * Math.Cos(sixdegrees));
+			// downward; seconds = 15 gives (70, 40). Values outside 0–59 leave the previous point.
+			if ((seconds >= 0) && (seconds < 15)) {
+				x = (radius * Math.Sin(angle)) + 40;
+				y = 40 - (radius * Math.Cos(angle));
 			}
-			else if ((steps >= 15) && (steps < 30)) {
-				x = (radius * Math.Cos(sixdegrees - (Math.PI / 2))) + 40;
-				y = (radius * Math.Sin(sixdegrees - (Math.PI / 2))) + 40;
+			else if ((seconds >= 15) && (seconds < 30)) {
+				x = (radius * Math.Cos(angle - (Math.PI / 2))) + 40;
+				y = (radius * Math.Sin(angle - (Math.PI / 2))) + 40;
 			}
-			else if ((steps >= 30) && (steps < 45)) {
+			else if ((seconds >= 30) && (seconds < 45)) {
 				double k = 4.714285714285714;
-				x = 40 - (radius * Math.Cos(k - sixdegrees));
-				y = 40 + (radius * Math.Sin(k - sixdegrees));
+				x = 40 - (radius * Math.Cos(k - angle));
+				y = 40 + (radius * Math.Sin(k - angle));
 			}
-			else if ((steps >= 45) && (steps < 60)) {
-				x = 40 - (radius * Math.Sin((2 * Math.PI) - sixdegrees));
-				y = 40 - (radius * Math.Cos((2 * Math.PI) - sixdegrees));
+			else if ((seconds >= 45) && (seconds < 60)) {
+				x = 40 - (radius * Math.Sin((2 * Math.PI) - angle));
+				y = 40 - (radius * Math.Cos((2 * Math.PI) - angle));
 			}
 		}
 
-		private void calcminutes(double sixdegrees) {
+		private void calcminutes(double angle) {
 			if ((minutes >= 0) && (minutes < 15)) {
-				xm = (radiusm * Math.Sin(sixdegrees)) + 40;
-				ym = 40 - (radiusm * Math.Cos(sixdegrees));
+				xm = (radiusm * Math.Sin(angle)) + 40;
+				ym = 40 - (radiusm * Math.Cos(angle));
 			}
 			else if ((minutes >= 15) && (minutes < 30)) {
-				xm = (radiusm * Math.Cos(sixdegrees - (Math.PI / 2))) + 40;
-				ym = (radiusm * Math.Sin(sixdegrees - (Math.PI / 2))) + 40;
+				xm = (radiusm * Math.Cos(angle - (Math.PI / 2))) + 40;
+				ym = (radiusm * Math.Sin(angle - (Math.PI / 2))) + 40;
 			}
 			else if ((minutes >= 30) && (minutes < 45)) {
 				double k = 4.714285714285714;
-				xm = 40 - (radiusm * Math.Cos(k - sixdegrees));
-				ym = 40 + (radiusm * Math.Sin(k - sixdegrees));
+				xm = 40 - (radiusm * Math.Cos(k - angle));
+				ym = 40 + (radiusm * Math.Sin(k - angle));
 			}
 			else if ((minutes >= 45) && (minutes < 60)) {
-				xm = 40 - (radiusm * Math.Sin((2 * Math.PI) - sixdegrees));
-				ym = 40 - (radiusm * Math.Cos((2 * Math.PI) - sixdegrees));
+				xm = 40 - (radiusm * Math.Sin((2 * Math.PI) - angle));
+				ym = 40 - (radiusm * Math.Cos((2 * Math.PI) - angle));
 			}
 		}
 
-		private void calchours(double sixdegrees) {
+		private void calchours(double angle) {
 			if ((hours >= 0) && (hours < 15)) {
-				xh = (radiush * Math.Sin(sixdegrees)) + 40;
-				yh = 40 - (radiush * Math.Cos(sixdegrees));
+				xh = (radiush * Math.Sin(angle)) + 40;
+				yh = 40 - (radiush * Math.Cos(angle));
 			}
 			else if ((hours >= 15) && (hours < 30)) {
-				xh = (radiush * Math.Cos(sixdegrees - (Math.PI / 2))) + 40;
-				yh = (radiush * Math.Sin(sixdegrees - (Math.PI / 2))) + 40;
+				xh = (radiush * Math.Cos(angle - (Math.PI / 2))) + 40;
+				yh = (radiush * Math.Sin(angle - (Math.PI / 2))) + 40;
 			}
 			else if ((hours >= 30) && (hours < 45)) {
 				double k = 4.714285714285714;
-				xh = 40 - (radiush * Math.Cos(k - sixdegrees));
-				yh = 40 + (radiush * Math.Sin(k - sixdegrees));
+				xh = 40 - (radiush * Math.Cos(k - angle));
+				yh = 40 + (radiush * Math.Sin(k - angle));
 			}
 			else if ((hours >= 45) && (hours < 60)) {
-				xh = 40 - (radiush * Math.Sin((2 * Math.PI) - sixdegrees));
-				yh = 40 - (radiush * Math.Cos((2 * Math.PI) - sixdegrees));
+				xh = 40 - (radiush * Math.Sin((2 * Math.PI) - angle));
+				yh = 40 - (radiush * Math.Cos((2 * Math.PI) - angle));
 			}
 		}
 
@@ -194,21 +194,21 @@ namespace AnalogClock {
 			border.Brush = Brushes.WhiteSmoke;
 			pe.Graphics.DrawEllipse(border, 5, 5, 70, 70);
 
-			double degrees = ((2 * Math.PI) / 60) * steps;
-			calcseconds(degrees);
+			double angle = ((2 * Math.PI) / 60) * seconds;
+			calcseconds(angle);
 
-			degrees = ((2 * Math.PI) / 60) * minutes;
-			calcminutes(degrees);
+			angle = ((2 * Math.PI) / 60) * minutes;
+			calcminutes(angle);
 
-			degrees = ((2 * Math.PI) / 60) * hours;
-			calchours(degrees);
+			angle = ((2 * Math.PI) / 60) * hours;
+			calchours(angle);
 
 			// Drawn in this order so the second hand lies over the others.
-			pe.Graphics.DrawLine(p, center, center, (float) xh, (float) yh);
-			pe.Graphics.DrawLine(p, center, center, (float) xm, (float) ym);
-			pe.Graphics.DrawLine(psec, center, center, (float) x, (float) y);
+			pe.Graphics.DrawLine(handPen, center, center, (float) xh, (float) yh);
+			pe.Graphics.DrawLine(handPen, center, center, (float) xm, (float) ym);
+			pe.Graphics.DrawLine(secondPen, center, center, (float) x, (float) y);
 
-			pe.Graphics.DrawString(DateTime.Now.ToString("T"), f, Brushes.Black, 10, 80);
+			pe.Graphics.DrawString(DateTime.Now.ToString("T"), font, Brushes.Black, 10, 80);
 
 			// Called last so Paint subscribers draw over the face.
 			base.OnPaint(pe);
