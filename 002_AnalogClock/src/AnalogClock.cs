@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Threading;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace AnalogClock {
@@ -13,13 +12,6 @@ namespace AnalogClock {
 		private System.Windows.Forms.Timer timer = null;
 
 		public delegate void IntervalEndHandler();
-
-		public event IntervalEndHandler IntervalEnd {
-			[MethodImpl(MethodImplOptions.Synchronized)]
-			add { intervalEnd += value; }
-			[MethodImpl(MethodImplOptions.Synchronized)]
-			remove { intervalEnd -= value; }
-		}
 
 		private int radius = 30;
 		private int radiusm = 25;
@@ -38,7 +30,7 @@ namespace AnalogClock {
 
 		private int count = 0;
 
-		private IntervalEndHandler intervalEnd;
+		public event IntervalEndHandler IntervalEnd;
 
 		private double x = 0, y = 0, xm = 40, ym = 15, xh = 40, yh = 20;
 
@@ -55,8 +47,6 @@ namespace AnalogClock {
 			seconds = DateTime.Now.Second;
 			minutes = DateTime.Now.Minute;
 
-			double j = minutes / 60.0;
-
 			hours = DateTime.Now.Hour;
 
 			if (hours >= 12) {
@@ -65,7 +55,7 @@ namespace AnalogClock {
 
 			// Scales hours to the same 0–60 range as minutes so one angle formula serves all
 			// hands; 3:30 gives (3 + 0.5) * 5 = 17.5.
-			hours = (hours + j) * 5.0;
+			hours = (hours + minutes / 60.0) * 5.0;
 
 			handPen = new Pen(Brushes.Black, 2);
 			secondPen = new Pen(Brushes.Red, 1);
@@ -106,16 +96,14 @@ namespace AnalogClock {
 				hours -= 12;
 			}
 
-			double j = minutes / 60.0;
-
-			hours = (hours + j) * 5.0;
+			hours = (hours + minutes / 60.0) * 5.0;
 
 			// count starts each cycle at 1, so the event fires on every WatchInterval-th tick; a WatchInterval
 			// set below the current count fires on the next tick, and one of zero or less on every tick.
-			if ((count = count + 1) >= watchInterval) {
+			if (++count >= watchInterval) {
 				// Copying to a local keeps a handler removed after the null check from making the
 				// invoke fail.
-				IntervalEndHandler handler = intervalEnd;
+				IntervalEndHandler handler = IntervalEnd;
 				if (handler != null) {
 					handler.Invoke();
 				}
